@@ -385,7 +385,7 @@ namespace MileLio.InterfacesShopping
             if (!StringUtils.IsNullOrWhiteSpace(nroIdentificacion))
                 data += tipo + separacion + StringUtils.LimitMaxLength(nroIdentificacion, 11, true) + separacion;
             else
-                data += separacion + separacion;
+                data += separacion.ToString() + separacion;
 
             string estado = "N";
             if (isRollbackFactura)
@@ -452,9 +452,8 @@ namespace MileLio.InterfacesShopping
             if (mapeo == "1" && monedaCodigo == MonedaCod_Dolar)
                 mapeo = "4";
 
-            // Values of up to 2 characters pass this check. The value is then written through
-            // LimitMaxLength with a limit of 1.
-            if (mapeo.Length > 2)
+            // The mall's payment-method code is a single character.
+            if (mapeo.Length > 1)
                 throw new BusinessException("El mapeo de los medios de pago está mal configurado. Los valores deben ser de 1 solo caracter en la INTERFAZ Recoleta.", Commons.Exceptions.ExceptionType.ConfigurationProblem);
 
             data += StringUtils.LimitMaxLength(mapeo, 1, true);
