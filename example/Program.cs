@@ -18,12 +18,13 @@ namespace Example
             string parametros = args.Length > 0 ? args[0] : "";
             IShopping interfaz = new InterfazRecoleta();
             Factura venta = CrearVenta();
+            List<IMapeoCodigosSistema> mapeos = CrearMapeos();
 
             try
             {
-                interfaz.ReportarVenta(venta, false, parametros, CrearMapeos(), null);
-                interfaz.ReportarVenta(venta, true, parametros, CrearMapeos(), null);
-                interfaz.ReportarAnulacionFormulario("A", 46, CondicionIVA.Responsable, false, venta.FechaDocumento, parametros, CrearMapeos(), null);
+                interfaz.ReportarVenta(venta, false, parametros, mapeos, null);
+                interfaz.ReportarVenta(venta, true, parametros, mapeos, null);
+                interfaz.ReportarAnulacionFormulario("A", 46, CondicionIVA.Responsable, false, venta.FechaDocumento, parametros, mapeos, null);
             }
             catch (BusinessException ex)
             {
