@@ -133,7 +133,7 @@ namespace MileLio.InterfacesShopping
                     Arguments = String.Format("\"{0}\"", data.Replace("\"", "\\\""))
                 };
 
-                System.Diagnostics.Process.Start(startInfo);
+                System.Diagnostics.Process.Start(startInfo)?.Dispose();
             }
             catch (Exception ex)
             {
@@ -424,9 +424,8 @@ namespace MileLio.InterfacesShopping
             data += config.Rubro;
             data += separacion;
 
-            // cantArticulos is a double, so ToString uses the current culture and may print a
-            // decimal comma for fractional quantities.
-            data += StringUtils.LimitMaxLength(cantArticulos.ToString(), 12, true);
+            // cantArticulos is a double, printed with a decimal point like the other amounts.
+            data += StringUtils.LimitMaxLength(cantArticulos.ToString(System.Globalization.CultureInfo.InvariantCulture), 12, true);
 
             return data;
         }
