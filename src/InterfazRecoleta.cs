@@ -46,7 +46,7 @@ namespace MileLio.InterfacesShopping
 
         public string ReportarVenta(IFactura factura, bool isRollbackFactura, string parameters, List<IMapeoCodigosSistema> listaMapeos, DbConnection sqlConnection)
         {
-            (parameters ?? (parameters = "")).ToString();
+            parameters = parameters ?? "";
             String directorio = "";
             string[] parametros = parameters.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
 
@@ -412,10 +412,10 @@ namespace MileLio.InterfacesShopping
             data += StringUtils.ToEnUsString(Math.Round(alicuota, 2));
             data += separacion;
 
-            data += StringUtils.ToEnUsString(Math.Round((decimal)(totalLineas - totalImpuestos), 2));
+            data += StringUtils.ToEnUsString(Math.Round(totalLineas - totalImpuestos, 2));
             data += separacion;
 
-            data += StringUtils.ToEnUsString(Math.Round((decimal)totalImpuestos, 2));
+            data += StringUtils.ToEnUsString(Math.Round(totalImpuestos, 2));
             data += separacion;
 
             data += "0.00";
@@ -440,8 +440,8 @@ namespace MileLio.InterfacesShopping
             // unmapped code.
             if (config.MapeoTipoMedioPago.ContainsKey(tipoMedioPagoCod.ToUpper()))
                 mapeo = config.MapeoTipoMedioPago[tipoMedioPagoCod.ToUpper()];
-            else if (config.MapeoTipoMedioPago.ContainsKey(((Object)tipoMPago).ToString().ToUpper()))
-                mapeo = config.MapeoTipoMedioPago[((Object)tipoMPago).ToString().ToUpper()];
+            else if (config.MapeoTipoMedioPago.ContainsKey(tipoMPago.ToString().ToUpper()))
+                mapeo = config.MapeoTipoMedioPago[tipoMPago.ToString().ToUpper()];
             else
             {
                 throw new BusinessException(string.Format("No se configuró el mapeo para el medio de pago '{0}'. INTERFAZ Recoleta Version:{1}", tipoMPago, version), Commons.Exceptions.ExceptionType.ConfigurationProblem);
