@@ -409,13 +409,13 @@ namespace MileLio.InterfacesShopping
 
             // Math.Round uses round-half-to-even by default, so 2.345 becomes 2.34 and 2.355
             // becomes 2.36.
-            data += StringUtils.ToEnUsString(Math.Round(alicuota, 2));
+            data += StringUtils.ToEnUsString(Math.Round(alicuota, CIFRAS_REDONDEO));
             data += separacion;
 
-            data += StringUtils.ToEnUsString(Math.Round(totalLineas - totalImpuestos, 2));
+            data += StringUtils.ToEnUsString(Math.Round(totalLineas - totalImpuestos, CIFRAS_REDONDEO));
             data += separacion;
 
-            data += StringUtils.ToEnUsString(Math.Round(totalImpuestos, 2));
+            data += StringUtils.ToEnUsString(Math.Round(totalImpuestos, CIFRAS_REDONDEO));
             data += separacion;
 
             data += "0.00";
@@ -480,7 +480,7 @@ namespace MileLio.InterfacesShopping
             data += StringUtils.IsNullOrEmpty(mapeoTarjeta) ? "" : StringUtils.LimitMaxLength(tarjetaCreditoCuotas.ToString(),2,true);
             data += separacion;
 
-            data += StringUtils.ToEnUsString(Math.Round(monto, 2));
+            data += StringUtils.ToEnUsString(Math.Round(monto, CIFRAS_REDONDEO));
 
             return data;
         }
