@@ -430,7 +430,7 @@ namespace MileLio.InterfacesShopping
             return data;
         }
 
-        private String WriteFormaPago(IFactura factura, TipoMPago tipoMPago, String tipoMedioPagoCod, String monedaCodigo, String tarjetaCreditoCodigo, int tarjetaCreditoCuotas, bool tarejtaCreditoEsDebito, decimal monto, Config config)
+        private String WriteFormaPago(IFactura factura, TipoMPago tipoMPago, String tipoMedioPagoCod, String monedaCodigo, String tarjetaCreditoCodigo, int tarjetaCreditoCuotas, bool tarjetaCreditoEsDebito, decimal monto, Config config)
         {
             string data = "";
 
@@ -685,11 +685,11 @@ namespace MileLio.InterfacesShopping
                 set { serieInterna = value; }
             }
 
-            long serieNro;
+            long numeroInterno;
             public long NumeroInterno
             {
-                get { return serieNro; }
-                set { serieNro = value; }
+                get { return numeroInterno; }
+                set { numeroInterno = value; }
             }
 
             public string SerieYNroInterno
